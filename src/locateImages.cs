@@ -202,9 +202,9 @@ public class locateImages : MonoBehaviour {
 					Timer.GetComponent<Timer>().hits ++;
 					if(newDeck.Count > 0){
 						// On a match the lower card moves up and the next card is drawn from the
-						// end of the deck. The matched sprite is compared against all eight
-						// symbols of the upper card. Two cards share exactly one symbol, so at
-						// most one of them matches.
+						// end of the deck. Two cards share exactly one symbol, so the comparison
+						// stops at the first match: the images it would go on to compare are
+						// already the new cards'.
 						last = inGame; 
 						inGame = (int[])newDeck [total];
 						newDeck.RemoveAt (total);
@@ -227,6 +227,7 @@ public class locateImages : MonoBehaviour {
 						Timer.GetComponent<Timer>().hasEnded = true;
 						Timer.GetComponent<Timer>().inProgress = false;
 					}
+					break;
 				}
 			}
 
@@ -263,6 +264,7 @@ public class locateImages : MonoBehaviour {
 						Timer.GetComponent<Timer>().hasEnded = true;
 						Timer.GetComponent<Timer>().inProgress = false;
 					}
+					break;
 				}
 			}
 
@@ -306,6 +308,7 @@ public class locateImages : MonoBehaviour {
 						Timer.GetComponent<Timer>().hasEnded = true;
 						Timer.GetComponent<Timer>().inProgress = false;
 					}
+					break;
 				}
 			}
 
@@ -337,6 +340,7 @@ public class locateImages : MonoBehaviour {
 						Timer.GetComponent<Timer>().hasEnded = true;
 						Timer.GetComponent<Timer>().inProgress = false;
 					}
+					break;
 				}
 			}
 
