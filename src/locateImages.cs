@@ -367,8 +367,9 @@ public class locateImages : MonoBehaviour {
 		scorePlayer1.transform.localScale += new Vector3(1, 1, 0);
 		scorePlayer1.transform.position += new Vector3(450, -190, 0);
 
-		// The result compares the number of cards left in the two decks. The player with more
-		// cards gets EndText "Winner". Equal counts give a draw.
+		// The result compares the number of cards left in the two decks. EndText is the upper
+		// player's (newDeck2) and EndText2 the lower player's (newDeck); each match gives a card
+		// away, so the player with fewer cards wins. Equal counts give a draw.
 		if(newDeck.Count == newDeck2.Count){
 			// lang 1 shows Spanish and lang 0 shows English. Any other value leaves the end texts
 			// as they are.
