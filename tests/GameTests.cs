@@ -194,4 +194,33 @@ public class GameTests
             scene.Command(Match(true));
         Assert.Equal("scores: upper 10, lower 12", Line("scores"));
     }
+
+    [Fact]
+    public void EachRightTouchScoresOneMatch()
+    {
+        Load("GameMode=0");
+        for (int touch = 1; touch <= 55; touch++)
+        {
+            string[] lower = Lower;
+            double score = scene.puntaje.score;
+            scene.Command(Match(touch % 2 == 0));
+            Assert.Equal(lower, Upper);
+            Assert.Equal(touch, scene.timer.hits);
+            Assert.Equal(100 + (touch - 1) * 2.6947, scene.puntaje.score - score, 6);
+        }
+        Assert.False(scene.timer.hasEnded);
+        scene.Command(Match());
+        Assert.True(scene.timer.hasEnded);
+        Assert.Equal(56, scene.timer.hits);
+
+        Load("GameMode=1");
+        for (int touch = 1; touch <= 50; touch++)
+        {
+            string[] upper = Upper, lower = Lower;
+            scene.Command(Match(touch % 2 == 0));
+            Assert.Equal(touch / 2, scene.puntaje.scoreTop);
+            Assert.Equal((touch + 1) / 2, scene.puntaje.scoreBot);
+            Assert.Equal(touch % 2 == 0 ? lower : upper, touch % 2 == 0 ? Lower : Upper);
+        }
+    }
 }
