@@ -99,9 +99,7 @@ namespace UnityEngine
 
     public class Animation : Component
     {
-        public bool isPlaying;
-
-        public bool Play() => isPlaying = true;
+        public bool Play() => true;
     }
 
     public static class PlayerPrefs
