@@ -41,7 +41,7 @@ public class GameScene
         sounds.wrong = new AudioClip { name = "wrong" };
 
         menu menu = Add<menu>("Menu");
-        menu.musicButton = NewImage("MusicButton", null);
+        menu.musicButton = Add<Image>("MusicButton");
         menu.musicOn = new Sprite { name = "music on" };
         menu.musicOff = new Sprite { name = "music off" };
 
@@ -54,10 +54,10 @@ public class GameScene
         puntaje.hundred = NewImage("Hundred", puntaje.sprites[10]);
         puntaje.ten = NewImage("Ten", puntaje.sprites[10]);
         puntaje.one = NewImage("One", puntaje.sprites[0]);
-        puntaje.TopTen = NewImage("TopTen", null);
-        puntaje.TopOne = NewImage("TopOne", null);
-        puntaje.BotTen = NewImage("BotTen", null);
-        puntaje.BotOne = NewImage("BotOne", null);
+        puntaje.TopTen = Add<Image>("TopTen");
+        puntaje.TopOne = Add<Image>("TopOne");
+        puntaje.BotTen = Add<Image>("BotTen");
+        puntaje.BotOne = Add<Image>("BotOne");
         puntaje.MultiPlaterScore = new GameObject("MultiPlayerScore");
 
         timer = Add<Timer>("Timer");
