@@ -114,7 +114,7 @@ public class Puntaje : MonoBehaviour {
             { M = i * 2.6947 / 7 + a[6]; }
 			else
             { M = i* 2.6947 / 7 + a[j]; }
-			score -= M;
+			score = System.Math.Max(score - M, 0);
 		} else
 		{ 
 			score = 0;

@@ -72,6 +72,10 @@ public class GameTests
         scene.Command(Match());
         scene.Command(Miss());
         Assert.Equal("score: ___95", Line("score"));
+        for (int i = 0; i < 6; i++)
+            scene.Command(Miss());
+        Assert.Equal("score: ____0", Line("score"));
+        Assert.Equal(0, scene.puntaje.score);
     }
 
     [Fact]
