@@ -224,6 +224,7 @@ public class locateImages : MonoBehaviour {
 						Invoke("TurnOffAnimation", 0.2f);
 					}
 					else{ //si en la lista no hay más cartas entonces la partida termina
+						correct = true;
 						Timer.GetComponent<Timer>().hasEnded = true;
 						Timer.GetComponent<Timer>().inProgress = false;
 					}
@@ -261,6 +262,7 @@ public class locateImages : MonoBehaviour {
 						SetMultiPlayerImages ();
 					}
 					else{ //si en la lista no hay más cartas entonces la partida termina
+						correct = true;
 						Timer.GetComponent<Timer>().hasEnded = true;
 						Timer.GetComponent<Timer>().inProgress = false;
 					}
@@ -305,6 +307,7 @@ public class locateImages : MonoBehaviour {
 						Invoke("TurnOffAnimation", 0.2f);
 					}
 					else{ //si en la lista no hay más cartas entonces la partida termina
+						correct = true;
 						Timer.GetComponent<Timer>().hasEnded = true;
 						Timer.GetComponent<Timer>().inProgress = false;
 					}
@@ -337,6 +340,7 @@ public class locateImages : MonoBehaviour {
 						SetMultiPlayerImages ();
 					}
 					else{ //si en la lista no hay más cartas entonces la partida termina
+						correct = true;
 						Timer.GetComponent<Timer>().hasEnded = true;
 						Timer.GetComponent<Timer>().inProgress = false;
 					}

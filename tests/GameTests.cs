@@ -213,9 +213,12 @@ public class GameTests
             Assert.Equal(100 + (touch - 1) * 2.6947, scene.puntaje.score - score, 6);
         }
         Assert.False(scene.timer.hasEnded);
+        double final = scene.puntaje.score;
         scene.Command(Match());
         Assert.True(scene.timer.hasEnded);
         Assert.Equal(56, scene.timer.hits);
+        Assert.Equal(final, scene.puntaje.score);
+        Assert.Equal("sound: correct", Line("sound"));
 
         Load("GameMode=1");
         for (int touch = 1; touch <= 50; touch++)
@@ -226,5 +229,12 @@ public class GameTests
             Assert.Equal((touch + 1) / 2, scene.puntaje.scoreBot);
             Assert.Equal(touch % 2 == 0 ? lower : upper, touch % 2 == 0 ? Lower : Upper);
         }
+
+        // The lower player's deck runs out after 27 matches; the next right touch ends the game.
+        Load("GameMode=1");
+        for (int touch = 0; touch < 28; touch++)
+            scene.Command(Match());
+        Assert.True(scene.timer.hasEnded);
+        Assert.Equal("sound: correct", Line("sound"));
     }
 }
