@@ -123,8 +123,8 @@ public class Puntaje : MonoBehaviour {
 	}
 
 	void UpdateSpites(){
-		int hundredMil;
-		int hundredThous;
+		int thousands;
+		int hundreds;
 		int tenth;
 		int units;
 
@@ -137,24 +137,24 @@ public class Puntaje : MonoBehaviour {
 		}
         else if (score < 10000 && score >= 1000) {
 			tenThousad.GetComponentInChildren<Image>().sprite=sprites [10];
-			hundredThous= (int)score / 1000;
-			tenth= ((int)score - hundredThous * 1000) / 100;
-			units= ((int)score - (hundredThous * 1000 + tenth * 100))/ 10;
-			hundredMil= ((int)score - (hundredThous * 1000 + tenth * 100 + units * 10));
-			thousand.GetComponentInChildren<Image>().sprite=sprites [hundredThous];
-			hundred.GetComponentInChildren<Image>().sprite=sprites [tenth];
-			ten.GetComponentInChildren<Image>().sprite=sprites [units];
-			one.GetComponentInChildren<Image>().sprite=sprites [hundredMil];
+			thousands= (int)score / 1000;
+			hundreds= ((int)score - thousands * 1000) / 100;
+			tenth= ((int)score - (thousands * 1000 + hundreds * 100))/ 10;
+			units= ((int)score - (thousands * 1000 + hundreds * 100 + tenth * 10));
+			thousand.GetComponentInChildren<Image>().sprite=sprites [thousands];
+			hundred.GetComponentInChildren<Image>().sprite=sprites [hundreds];
+			ten.GetComponentInChildren<Image>().sprite=sprites [tenth];
+			one.GetComponentInChildren<Image>().sprite=sprites [units];
 		}
         else
         if (score < 1000 && score >=100) {
 			tenThousad.GetComponentInChildren<Image>().sprite=sprites [10];
 			thousand.GetComponentInChildren<Image>().sprite=sprites [10];
 			hundred.GetComponentInChildren<Image>().sprite=sprites [10];
-			hundredThous= (int)score / 100;
-			tenth=((int)score - hundredThous * 100) / 10;
-			units= ((int)score - (hundredThous * 100 + tenth * 10));
-			hundred.GetComponentInChildren<Image>().sprite=sprites [hundredThous];
+			hundreds= (int)score / 100;
+			tenth=((int)score - hundreds * 100) / 10;
+			units= ((int)score - (hundreds * 100 + tenth * 10));
+			hundred.GetComponentInChildren<Image>().sprite=sprites [hundreds];
 			ten.GetComponentInChildren<Image>().sprite=sprites [tenth];
 			one.GetComponentInChildren<Image>().sprite=sprites [units];
 		}
