@@ -70,8 +70,6 @@ public class Puntaje : MonoBehaviour {
 
         if (scoreTop >= 0 && scoreTop < 10)
         {
-            tenth = (int)scoreTop / 10;
-            units = (int)scoreTop - (tenth * 10);
             TopTen.GetComponent<Image>().sprite = spritesV[10];
             TopOne.GetComponent<Image>().sprite = spritesV[(int)scoreTop];
         }
@@ -91,8 +89,6 @@ public class Puntaje : MonoBehaviour {
         }
         else if (scoreBot >= 0)
         {
-            tenth = (int)scoreTop / 10;
-            units = (int)scoreTop - (tenth * 10);
             BotTen.GetComponent<Image>().sprite = spritesR[10];
             BotOne.GetComponent<Image>().sprite = spritesR[(int)scoreBot];
         }
